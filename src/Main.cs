@@ -752,9 +752,9 @@ namespace CarHeistV
                 {
                     if (Game.Player.Character.IsInVehicle(Car5))
                     {
-                        blip7.Alpha = 0;
-                        blip7.ShowRoute = false;
-                        blip7.Delete();
+                        blip6.Alpha = 0;
+                        blip6.ShowRoute = false;
+                        blip6.Delete();
                         Function.Call(Hash.SET_VEHICLE_DOORS_LOCKED, Car5, 1);
                         Screen.ShowSubtitle("~r~The Collector: ~s~now get the fuck out of there!", 2500);
                         Game.Player.WantedLevel = HV_WantedLevel;
