@@ -128,7 +128,10 @@ namespace GTA
 
         public void LeaveVehicle()
         {
-            Console.WriteLine("Got out of " + CurrentVehicle);
+            if (CurrentVehicle != null)
+            {
+                Console.WriteLine("Got out of " + CurrentVehicle);
+            }
             CurrentVehicle = null;
         }
     }

@@ -30,8 +30,6 @@ namespace GTA
 
         public static int GameTime { get; private set; }
 
-        public static int FrameCount { get; private set; }
-
         public static bool IsControlJustPressed(Control control)
         {
             return pressed.Contains(control);
@@ -47,7 +45,6 @@ namespace GTA
         {
             pressed.Clear();
             GameTime += FrameTime;
-            FrameCount++;
         }
     }
 
@@ -67,27 +64,22 @@ namespace GTA
         public int WantedLevel
         {
             get { return wantedLevel; }
-            set
-            {
-                if (value != wantedLevel)
-                {
-                    Console.WriteLine("Wanted level: " + value);
-                }
-                wantedLevel = value;
-            }
+            set { Change(ref wantedLevel, value, "Wanted level: "); }
         }
 
         public int Money
         {
             get { return money; }
-            set
+            set { Change(ref money, value, "Money: $"); }
+        }
+
+        private static void Change(ref int field, int value, string label)
+        {
+            if (value != field)
             {
-                if (value != money)
-                {
-                    Console.WriteLine("Money: $" + value);
-                }
-                money = value;
+                Console.WriteLine(label + value);
             }
+            field = value;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace GTA.UI
     {
         private readonly string label;
         private string text;
-        private int frame = -2;
+        private int shownAt = -2 * Game.FrameTime;
 
         internal OnScreen(string label)
         {
@@ -35,12 +35,12 @@ namespace GTA.UI
 
         internal void Show(string message)
         {
-            if (message != text || frame < Game.FrameCount - 1)
+            if (message != text || shownAt < Game.GameTime - Game.FrameTime)
             {
                 Console.WriteLine(label + message);
             }
             text = message;
-            frame = Game.FrameCount;
+            shownAt = Game.GameTime;
         }
     }
 }
