@@ -66,6 +66,7 @@ namespace CarHeistV.Tests
             Script.mainMenu.Visible = true;
             SelectCar(0);
             Vehicle car = Car;
+            Assert.Contains("*** ~b~Heist Started *** ~g~Payout: ~s~50000", Output.ToString());
             Assert.Equal((int)VehicleHash.Toros, car.Model.Hash);
             Assert.Equal(8, car.LockStatus);
             Assert.True(BlipNamed("Car").ShowRoute);
@@ -79,6 +80,7 @@ namespace CarHeistV.Tests
             Assert.Equal(2, Game.Player.WantedLevel);
 
             Deliver();
+            Assert.Contains("Help: Press ~INPUT_CONTEXT~ to give the car", Output.ToString());
             Assert.Contains("Heist Passed!", Output.ToString());
             Assert.Equal(50000, Game.Player.Money);
             Assert.Null(BlipNamed("The Collector Hide Out"));
