@@ -76,7 +76,7 @@ namespace CarHeistV.Example
                             throw new FormatException();
                     }
                 }
-                catch (Exception error) when (error is FormatException || error is ArgumentException || error is IndexOutOfRangeException || error is NullReferenceException)
+                catch (Exception error) when (error is FormatException || error is ArgumentException || error is IndexOutOfRangeException || error is InvalidOperationException)
                 {
                     Console.WriteLine("Unknown line, skipped: " + line);
                     continue;
