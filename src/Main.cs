@@ -305,7 +305,7 @@ namespace CarHeistV
                 
                 else if (car1int == 20)
                 {
-                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f)
+                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f && Game.Player.Character.IsInVehicle(Car1))
                     {
 
                         DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to give the car to ~r~'The Collecter'");
@@ -425,7 +425,7 @@ namespace CarHeistV
                 }
                 else if (car2int == 20)
                 {
-                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f)
+                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f && Game.Player.Character.IsInVehicle(Car2))
                     {
 
                         DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to give the car to ~r~'The Collecter'");
@@ -545,7 +545,7 @@ namespace CarHeistV
                 }
                 else if (car3int == 20)
                 {
-                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f)
+                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f && Game.Player.Character.IsInVehicle(Car3))
                     {
 
                         DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to give the car to ~r~'The Collecter'");
@@ -673,7 +673,7 @@ namespace CarHeistV
                 }
                 else if (car4int == 20)
                 {
-                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f)
+                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f && Game.Player.Character.IsInVehicle(Car4))
                     {
 
                         DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to give the car to ~r~'The Collecter'");
@@ -819,7 +819,7 @@ namespace CarHeistV
                 }
                 else if (car5int == 20)
                 {
-                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f)
+                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f && Game.Player.Character.IsInVehicle(Car5))
                     {
 
                         DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to give the car to ~r~'The Collecter'");
@@ -987,7 +987,7 @@ namespace CarHeistV
                 }
                 else if (car6int == 20)
                 {
-                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f)
+                    if (Game.Player.Character.Position.DistanceTo(Cord5) < 1.5f && Game.Player.Character.IsInVehicle(Car6))
                     {
 
                         DisplayHelpTextThisFrame("Press ~INPUT_CONTEXT~ to give the car to ~r~'The Collecter'");

@@ -80,6 +80,19 @@ namespace CarHeistV.Tests
             return World.Blips.SingleOrDefault(blip => blip.Name == name);
         }
 
+        // Walks to the hide-out without the car and presses Context: nothing is paid. Then gets back in.
+        protected void WalkToTheHideOutWithoutTheCar(Vehicle car)
+        {
+            Game.Player.WantedLevel = 0;
+            Frame();
+            Player.LeaveVehicle();
+            Player.Position = HideOut;
+            Frame(GTA.Control.Context);
+            Assert.DoesNotContain("Heist Passed!", Output.ToString());
+            Assert.Equal(0, Game.Player.Money);
+            Player.EnterVehicle(car);
+        }
+
         protected void Deliver()
         {
             Game.Player.WantedLevel = 0;

@@ -79,6 +79,7 @@ namespace CarHeistV.Tests
             Frame();
             Assert.Equal(2, Game.Player.WantedLevel);
 
+            WalkToTheHideOutWithoutTheCar(car);
             Deliver();
             Assert.Contains("Help: Press ~INPUT_CONTEXT~ to give the car", Output.ToString());
             Assert.Contains("Heist Passed!", Output.ToString());
@@ -148,6 +149,7 @@ namespace CarHeistV.Tests
             Assert.Null(BlipNamed("Car"));
             Assert.Equal(3, Game.Player.WantedLevel);
 
+            WalkToTheHideOutWithoutTheCar(car);
             Deliver();
             Assert.Equal(150000, Game.Player.Money);
             Assert.False(guard.Exists());
