@@ -116,10 +116,10 @@ namespace CarHeistV
             submenu.AddItem(car4);
             UIMenuItem HighValueHeistTitle = new UIMenuItem("~y~--HIGH VALUE HEISTS--", "These are special heist that have huge payouts but are much harder.");
             submenu.AddItem(HighValueHeistTitle);
-            UIMenuItem car5b = new UIMenuItem("Pagassi: Zentorno", "Payout: " + Car5Cost.ToString());
-            submenu.AddItem(car5b);
-            UIMenuItem car5 = new UIMenuItem("Progen Itali GTB", "Payout: " + Car6Cost.ToString());
+            UIMenuItem car5 = new UIMenuItem("Pagassi: Zentorno", "Payout: " + Car5Cost.ToString());
             submenu.AddItem(car5);
+            UIMenuItem car6 = new UIMenuItem("Progen Itali GTB", "Payout: " + Car6Cost.ToString());
+            submenu.AddItem(car6);
 
             submenu.OnItemSelect += (sender, item, index) =>
             {
@@ -155,7 +155,7 @@ namespace CarHeistV
                     CarTotalCost = Car4Cost;
                     BigMessageThread.MessageInstance.ShowSimpleShard("~b~Heist Started", "~g~Payout: ~s~" + Car4Cost.ToString(), 5000);
                 }
-                if (item == car5b)
+                if (item == car5)
                 {
                     Screen.ShowSubtitle("~r~The Collector: ~s~You have been sent the location!", 2500);
                     car5active = true;
@@ -163,7 +163,7 @@ namespace CarHeistV
                     CarTotalCost = Car5Cost;
                     BigMessageThread.MessageInstance.ShowSimpleShard("~b~Heist Started", "~g~Payout: ~s~" + Car5Cost.ToString(), 5000);
                 }
-                if (item == car5)
+                if (item == car6)
                 {
                     Screen.ShowSubtitle("~r~The Collector: ~s~You have been sent the location!", 2500);
                     car6active = true;
