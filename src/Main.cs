@@ -82,7 +82,7 @@ namespace CarHeistV
             _iFruit = new CustomiFruit();
 
             iFruitContact ifruitContact = new iFruitContact("The Collector");
-            ifruitContact.Answered += new ContactAnsweredEvent(this.ContactAnswered);
+            ifruitContact.Answered += ContactAnswered;
             ifruitContact.DialTimeout = 4000;
             ifruitContact.Active = true;
             ifruitContact.Icon = ContactIcon.Blank;
