@@ -5,7 +5,7 @@ using Xunit;
 
 namespace CarHeistV.Tests
 {
-    public class JobTests : HeistHost
+    public class CarHeistTests : HeistHost
     {
         [Fact]
         public void LoadShowsTheNotificationAndThePayoutsOfTheIni()
